@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BuildingItem : Building
+{
+	protected override void BeforeDestroy()
+	{
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class FlowerEffect : FloorBreakEffect
+{
+	public override void BrokenEffect()
+	{
+		StageForestInfo.Instance.FlowerParticle(transform.position, 8);
+	}
+
+	public override void BrokenSound()
+	{
+		AudioManager.Instance.PlaySFX("slime_break");
+	}
+	public override void HitSound()
+	{
+	    AudioManager.Instance.PlaySFX("forest_mushroom_hit");
+	}
+}

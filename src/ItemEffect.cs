@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ItemEffect : FloorBreakEffect
+{
+	public override void BrokenEffect()
+	{
+	}
+}

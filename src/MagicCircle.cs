@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MagicCircle : MonoBehaviour
+{
+    public SpriteRenderer [] spriteRenderers;
+
+
+    private void Awake()
+    {
+        spriteRenderers = GetComponentsInChildren<SpriteRenderer>();
+    }
+}
