@@ -248,7 +248,7 @@ public class Floor : MonoBehaviour
 	public void DestroyGetCoin()
 	{
         int num2 = BuildingManager.Instance.BUILDINGLEVEL * UnityEngine.Random.Range(11, 16);
-        if (PlayerInfo.Instance.myData.isRemoveADS)
+        if (PlayerInfo.Instance.myData.isDoubleCoin)
         {
             num2 *= 2;
         }
