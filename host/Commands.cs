@@ -132,8 +132,8 @@ namespace Host
                 name = target.Substring(0, hash);
                 index = int.Parse(target.Substring(hash + 1), CultureInfo.InvariantCulture);
             }
-            var matches = EngineLoop.SceneObjects()
-                .Where(go => go != null && Matches(go, name))
+            var matches = ScreenOrder()
+                .Where(go => Matches(go, name))
                 .OrderBy(go => go.activeInHierarchy ? 0 : 1)
                 .ToList();
             if (index < 1 || index > matches.Count)
@@ -141,6 +141,26 @@ namespace Host
                 throw new CommandException("no " + target + " on screen");
             }
             return matches[index - 1];
+        }
+
+        /// <summary>Every live object in the order the screen lists them: roots in turn, each depth first.</summary>
+        static List<GameObject> ScreenOrder()
+        {
+            var order = new List<GameObject>();
+            foreach (var root in EngineLoop.SceneObjects().Where(go => go != null && go.transform.parent == null))
+            {
+                AddDepthFirst(root.transform, order);
+            }
+            return order;
+        }
+
+        static void AddDepthFirst(Transform t, List<GameObject> order)
+        {
+            order.Add(t.gameObject);
+            for (int i = 0; i < t.childCount; i++)
+            {
+                AddDepthFirst(t.GetChild(i), order);
+            }
         }
 
         static bool Matches(GameObject go, string name)
@@ -169,7 +189,7 @@ namespace Host
             {
                 return go.name + " does not respond";
             }
-            button.onClick.Invoke();
+            Handle(() => button.onClick.Invoke());
             EngineLoop.Frame();
             return ScreenView.Status();
         }
@@ -191,7 +211,7 @@ namespace Host
                 data.pressPosition = fingerPosition;
                 foreach (var handler in go.GetComponents<IPointerDownHandler>())
                 {
-                    handler.OnPointerDown(data);
+                    Handle(() => handler.OnPointerDown(data));
                 }
             }
             else if (phase == "up")
@@ -199,7 +219,7 @@ namespace Host
                 data.position = go == fingerTarget ? fingerPosition : RectTransformUtility.WorldToScreenPoint(null, go.transform.position);
                 foreach (var handler in go.GetComponents<IPointerUpHandler>())
                 {
-                    handler.OnPointerUp(data);
+                    Handle(() => handler.OnPointerUp(data));
                 }
                 fingerTarget = null;
             }
@@ -224,7 +244,7 @@ namespace Host
             data.position = fingerPosition;
             foreach (var handler in go.GetComponents<IDragHandler>())
             {
-                handler.OnDrag(data);
+                Handle(() => handler.OnDrag(data));
             }
             EngineLoop.Frame();
             return ScreenView.Status();
@@ -263,12 +283,29 @@ namespace Host
                         continue;
                     }
                     object[] values = info.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-                    info.Invoke(component, values);
+                    Handle(() => info.Invoke(component, values));
                     EngineLoop.Frame();
                     return ScreenView.Status();
                 }
             }
             throw new CommandException("no method " + method + " with " + args.Length + " arguments on " + go.name);
+        }
+
+        /// <summary>Runs a handler as Unity's event system does: an exception is logged and the game goes on.</summary>
+        static void Handle(Action handler)
+        {
+            try
+            {
+                handler();
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
 
         static object Convert(string word, Type type)

@@ -20,6 +20,7 @@ namespace Host
             EngineLoop.RegisterScene((int)ESceneNum.Game, GameSceneName, GameScene.Build);
             SceneManager.LoadScene(MainSceneName);
             EngineLoop.Frame();
+            EngineLoop.Frame();
         }
 
         /// <summary>Quits the game as closing the app would; saved data stays in the prefs file.</summary>

@@ -104,7 +104,7 @@ namespace Host
             return costume;
         }
 
-        /// <summary>The buy popup: the costume, its price and kind of payment, buy (coins or diamonds), watch an ad, close.</summary>
+        /// <summary>The buy popup: the costume, its price, buy (with coins or diamonds) or watch an ad, close.</summary>
         static void BuildCostumeBuyPopup(RectTransform page, UI_DressingRoom room)
         {
             RectTransform panel;
@@ -122,10 +122,14 @@ namespace Host
             room.buyPopCharCostume = CostumePreview("BuyPopCharacter", panel, -300f, 100f);
             Kit.Set(popup, "charAnim", room.buyPopCharCostume.gameObject.AddComponent<Animator>());
 
-            var buy = Btn("BuyButton", panel, 0f, -300f, popup, "Buy");
-            Kit.Set(popup, "coinObj", Kit.Image("BuyCoinIcon", buy.transform, -90f, 0f, 50f, 50f, false).gameObject);
-            Kit.Set(popup, "diamondObj", Kit.Image("BuyDiamondIcon", buy.transform, -90f, 0f, 50f, 50f, false).gameObject);
-            Kit.Set(popup, "adsObj", Btn("WatchAdButton", panel, 300f, -300f, popup, "Buy", false).gameObject);
+            // One of the three shows, in the same place: buy with coins, buy with diamonds, watch an ad.
+            var coin = Btn("BuyButton", panel, 0f, -300f, popup, "Buy", false);
+            Label("BuyCoinText", coin.transform, "COINS");
+            Kit.Set(popup, "coinObj", coin.gameObject);
+            var diamond = Btn("BuyButton", panel, 0f, -300f, popup, "Buy", false);
+            Label("BuyDiamondText", diamond.transform, "DIAMONDS");
+            Kit.Set(popup, "diamondObj", diamond.gameObject);
+            Kit.Set(popup, "adsObj", Btn("WatchAdButton", panel, 0f, -300f, popup, "Buy", false).gameObject);
             Btn("CostumeBuyCloseButton", panel, 400f, 370f, room, "CloseBuyPopup");
         }
     }

@@ -79,8 +79,8 @@ namespace Host
         {
             RectTransform panel;
             var root = Popup("WeaponInfoPopup", page, out panel, 1000f, 1500f);
-            Kit.Group(root.gameObject);
             var popup = root.gameObject.AddComponent<WeaponInfoPopup>();
+            Kit.Set(popup, "canvasGroup", Kit.Group(root.gameObject));
             Kit.Set(popup, "panelRectTransform", panel);
 
             var slot = Kit.Ui("InfoPopupSlot", panel, 0f, 450f, 400f, 400f);

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -7,8 +6,8 @@ namespace Host
 {
     /// <summary>
     /// Unity's grid layout for the slot lists of the main menu: places the active children in rows of cells,
-    /// left to right and top to bottom; the first row is at the grid's own height. Scripts put copies into the grids and move
-    /// them; the layout puts them back in their cells once a frame.
+    /// left to right and top to bottom, the first row at the grid's own height. Scripts put copies into the
+    /// grids and move them; the layout puts them back in their cells once a frame.
     /// </summary>
     public class SlotGrid : MonoBehaviour
     {
@@ -73,20 +72,10 @@ namespace Host
             return root;
         }
 
-        /// <summary>A label whose text the scene holds (not translated by any script).</summary>
+        /// <summary>A text at the given place (not a touch target).</summary>
         static Text Label(string name, Transform parent, string text, float x = 0f, float y = 0f, bool active = true)
         {
             return Kit.Text(name, parent, text, x, y, active);
-        }
-
-        static Sprite[] Sprites(params string[] names)
-        {
-            var list = new List<Sprite>();
-            foreach (string name in names)
-            {
-                list.Add(Kit.Sprite(name));
-            }
-            return list.ToArray();
         }
 
         static SlotGrid Grid(string name, Transform parent, float y, int columns, float cellWidth, float cellHeight)

@@ -60,7 +60,13 @@ namespace Host
 
         static bool Interesting(Transform t)
         {
-            return t.GetComponent<Button>() != null || OwnText(t) != null || t.GetComponent<Building>() != null;
+            return Touchable(t) || OwnText(t) != null || t.GetComponent<Building>() != null;
+        }
+
+        /// <summary>A button, or an object with touch handlers.</summary>
+        static bool Touchable(Transform t)
+        {
+            return t.GetComponent<Button>() != null || t.GetComponent<IPointerDownHandler>() != null;
         }
 
         static string OwnText(Transform t)
@@ -106,7 +112,7 @@ namespace Host
             }
             text.Append(' ', depth * 2);
             string name = t.name.Replace("(Clone)", string.Empty);
-            text.Append(t.GetComponent<Button>() != null ? "[" + name + "]" : name);
+            text.Append(Touchable(t) ? "[" + name + "]" : name);
             string own = OwnText(t);
             if (own != null)
             {
