@@ -740,6 +740,7 @@ public class UI_Store : MonoBehaviour
     
     public void BuyStarterPackSuccess()
     {
+        getWeaponList.Clear();
         PlayerInfo.Instance.AddCoin(50000, true, delay, duration);
         PlayerInfo.Instance.AddDiamond(50, true, delay, duration);
 
@@ -777,6 +778,7 @@ public class UI_Store : MonoBehaviour
 
     public void BuyKnightPackSuccess()
     {
+        getWeaponList.Clear();
         PlayerInfo.Instance.AddCoin(75000, true, delay, duration);
         PlayerInfo.Instance.AddDiamond(150, true, delay, duration);
 
@@ -814,6 +816,7 @@ public class UI_Store : MonoBehaviour
     
     public void BuyRoyalPackSuccess()
     {
+        getWeaponList.Clear();
         PlayerInfo.Instance.AddCoin(100000, true, delay, duration);
         PlayerInfo.Instance.AddDiamond(250, true, delay, duration);
         

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Host;
@@ -20,6 +21,7 @@ namespace Tests
 
         protected HostTest()
         {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             prefsFile = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
             EngineLoop.Reset();
