@@ -32,11 +32,6 @@ namespace Host
     {
         static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
 
-        public static IEnumerable<GameObject> Roots
-        {
-            get { return assets.Values; }
-        }
-
         /// <summary>The prefab of the given name; a wrong name is an error.</summary>
         public static GameObject Get(string name)
         {
@@ -73,7 +68,6 @@ namespace Host
                 var itemFloor = Add(StagePrefabs.Floor<ItemEffect>("ItemFloor", EFloorType.ITEM));
                 Add(StagePrefabs.Building<BuildingItem>("ItemBox", EBuilding.ITEM, itemFloor).gameObject);
             }
-            Kit.FillSerializedNulls(assets.Values);
         }
 
         public static GameObject Add(GameObject prefab)

@@ -19,12 +19,10 @@ namespace Host
         const float Height = HostGame.Height;
         const float GroundY = -2.9f;
 
-        static readonly List<GameObject> roots = new List<GameObject>();
         static Material flashMaterial;
 
         public static void Build()
         {
-            roots.Clear();
             GamePrefabs.BuildOnce();
             flashMaterial = new Material(Shader.Find("Sprites/DefaultColorFlash"));
 
@@ -52,15 +50,11 @@ namespace Host
             }
             Kit.Set(manager, "tutorialCompletePopup", tutorialComplete);
 
-            Kit.FillSerializedNulls(roots);
-            Kit.FillSerializedNulls(GamePrefabs.Roots);
         }
 
         static GameObject Root(string name, bool active = true)
         {
-            var go = Kit.Go(name, null, active);
-            roots.Add(go);
-            return go;
+            return Kit.Go(name, null, active);
         }
 
         static SpriteRenderer Renderer(string name, Transform parent, Vector3 localPosition, float width, float height, bool active = true)
@@ -248,7 +242,6 @@ namespace Host
             out GameObject tutorialComplete)
         {
             var canvasRect = Kit.Ui("GameCanvas", null, 0f, 0f, Width, Height);
-            roots.Add(canvasRect.gameObject);
             canvasRect.gameObject.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
             var ui = canvasRect.gameObject.AddComponent<UIGameManager>();
             Kit.Set(ui, "eventSystem", events);

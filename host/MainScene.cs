@@ -15,7 +15,6 @@ namespace Host
     /// </summary>
     public static partial class MainScene
     {
-        static readonly List<GameObject> roots = new List<GameObject>();
 
         static UIMainManager ui;
         static RectTransform canvas;
@@ -24,7 +23,6 @@ namespace Host
 
         public static void Build()
         {
-            roots.Clear();
             BuildPrefabs();
 
             BuildDataManager();
@@ -35,15 +33,11 @@ namespace Host
             var events = Root("EventSystem").AddComponent<EventSystem>();
             BuildMainCanvas(events);
 
-            Kit.FillSerializedNulls(roots);
-            Kit.FillSerializedNulls(prefabs.Values);
         }
 
         static GameObject Root(string name)
         {
-            var go = Kit.Go(name);
-            roots.Add(go);
-            return go;
+            return Kit.Go(name);
         }
 
         /// <summary>DataManager with the game's data file, and a blank sprite for each weapon, costume and skill.</summary>
@@ -85,7 +79,6 @@ namespace Host
         static void BuildFrontUI()
         {
             var front = Kit.Ui("FrontUI", null, 0f, 0f, Width, Height);
-            roots.Add(front.gameObject);
             var frontCanvas = front.gameObject.AddComponent<Canvas>();
             frontCanvas.renderMode = RenderMode.ScreenSpaceOverlay;
             frontCanvas.sortingOrder = 100;
@@ -113,7 +106,6 @@ namespace Host
         static void BuildMainCanvas(EventSystem events)
         {
             canvas = Kit.Ui("MainCanvas", null, 0f, 0f, Width, Height);
-            roots.Add(canvas.gameObject);
             canvas.gameObject.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
             ui = canvas.gameObject.AddComponent<UIMainManager>();
             ui.eventSystem = events;

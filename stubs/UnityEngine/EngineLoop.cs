@@ -190,7 +190,13 @@ namespace UnityEngine
         public static System.IDisposable BuildAssets()
         {
             assetDepth++;
-            return new Scope(() => assetDepth--);
+            return new Scope(() =>
+            {
+                if (--assetDepth == 0)
+                {
+                    FillNulls(assets);
+                }
+            });
         }
 
         public static List<GameObject> SceneObjects()
@@ -262,6 +268,18 @@ namespace UnityEngine
             else if (c is Camera cam)
             {
                 Camera.all.Remove(cam);
+            }
+        }
+
+        // Unity's serializer leaves no serialized field of a loaded scene object or prefab null.
+        static void FillNulls(List<GameObject> list)
+        {
+            foreach (GameObject g in list)
+            {
+                foreach (Component c in g.components)
+                {
+                    Serialization.FillNulls(c, 0);
+                }
             }
         }
 
@@ -511,6 +529,7 @@ namespace UnityEngine
             using (DeferAwake())
             {
                 scenes[index].Value();
+                FillNulls(objects);
             }
             foreach (MonoBehaviour b in behaviours.ToArray())
             {

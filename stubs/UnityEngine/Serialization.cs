@@ -124,6 +124,29 @@ namespace UnityEngine
             return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
         }
 
+        // What Unity's serializer gives a loaded script: no serialized string, collection, event or [Serializable]
+        // class left null, nested ones included.
+        internal static void FillNulls(object target, int depth)
+        {
+            foreach (FieldInfo f in Fields(target.GetType()))
+            {
+                System.Type t = f.FieldType;
+                if (f.DeclaringType.Assembly == engine || typeof(Object).IsAssignableFrom(t) || t.IsValueType)
+                {
+                    continue;
+                }
+                object v = f.GetValue(target);
+                if (v == null)
+                {
+                    f.SetValue(target, CopyValue(null, t, o => o, 0));
+                }
+                else if (depth < 10 && t != typeof(string) && ElementType(t) == null && !(v is UnityEventBase) && !(v is AnimationCurve))
+                {
+                    FillNulls(v, depth + 1);
+                }
+            }
+        }
+
         internal static void CopyFields(object from, object to, System.Func<Object, Object> remap)
         {
             foreach (FieldInfo f in Fields(from.GetType()))
