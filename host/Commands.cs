@@ -21,7 +21,7 @@ namespace Host
             "touch <target> down|up      put a finger down on / lift it off an object with touch handlers\n" +
             "drag <target> <dx> <dy>     move the finger that is down on the object by dx, dy pixels\n" +
             "key <key> [down|up]         press and release a key (X, UpArrow, DownArrow, LeftArrow, RightArrow), or hold / release it\n" +
-            "call <target> <method> [args]  run a handler of a component on the target (e.g. call CostumeSlot#3 OnClick)\n" +
+            "call <target> <method> [args]  run a handler of a component on the target (e.g. call CostumeSlot#3 SelectThis)\n" +
             "wait <seconds>              let time pass\n" +
             "log                         show what the game logged since the last command (sounds, links, ads)\n" +
             "quit                        close the game\n" +
