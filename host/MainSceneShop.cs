@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Host
@@ -35,10 +36,12 @@ namespace Host
 
             var freeGroup = Kit.Ui("FreeGroup", page, 0f, 360f, Width, 150f);
             hidden.Add(freeGroup.gameObject);
-            FreeButton(freeGroup, "FreeDiamond", -450f, "ShowADSDiamond", "freeDiaBtn", "freeDiaBtnObj", "freeDiaCoolObj");
-            FreeButton(freeGroup, "FreeWoodBox", -150f, "ShowADSGoldBox", "freeGoldBtn", "freeGoldBoxBtnObj", "freeGoldBoxCoolObj");
+            FreeButton(freeGroup, "FreeDiamond", -450f, "ShowADSDiamond", "freeDiaBtn", "freeDiaBtnObj", "freeDiaCoolObj",
+                ERewardVideo.FREE_DIAMOND, "DiaAdButtonOn");
+            FreeButton(freeGroup, "FreeWoodBox", -150f, "ShowADSGoldBox", "freeGoldBtn", "freeGoldBoxBtnObj", "freeGoldBoxCoolObj",
+                ERewardVideo.FREE_GOLDBOX, "GoldBoxAdButtonOn");
             FreeButton(freeGroup, "FreeSilverBox", 150f, "ShowADSExpensiveGoldBox", "freeExpenGoldBtn", "freeExpenGoldBoxBtnObj",
-                "freeExpenGoldBoxCoolObj");
+                "freeExpenGoldBoxCoolObj", ERewardVideo.FREE_EXPENSIVEGOLDBOX, "ExpenGoldBoxAdButtonOn");
 
             var diamondGroup = Kit.Ui("DiamondGroup", page, 0f, 180f, Width, 150f);
             hidden.Add(diamondGroup.gameObject);
@@ -76,13 +79,26 @@ namespace Host
             Info("package_royal", "Royal Pack", "100,000 coins, 250 diamonds, 8 legendary weapons", "$19.99");
         }
 
-        /// <summary>A free reward button: its "free" label, its cool-down label (off), and the Button the store switches off.</summary>
-        static void FreeButton(Transform parent, string name, float x, string method, string buttonField, string readyField, string coolField)
+        /// <summary>
+        /// A free reward button: its "free" label, its cool-down label (off) counting down the time left and turning the
+        /// button back on when it ends, and the Button the store switches off.
+        /// </summary>
+        static void FreeButton(Transform parent, string name, float x, string method, string buttonField, string readyField, string coolField,
+            ERewardVideo video, string onMethod)
         {
             var button = Btn(name + "Button", parent, x, 0f, store, method);
             Kit.Set(store, buttonField, button);
-            Kit.Set(store, readyField, Label(name + "Ready", button.transform, "FREE").gameObject);
-            Kit.Set(store, coolField, Label(name + "CoolTime", button.transform, "COOL-DOWN", 0f, 0f, false).gameObject);
+            var ready = Label(name + "Ready", button.transform, "FREE").gameObject;
+            Kit.Set(store, readyField, ready);
+            var cool = Label(name + "CoolTime", button.transform, "COOL-DOWN", 0f, 0f, false);
+            Kit.Set(store, coolField, cool.gameObject);
+            var coolTime = cool.gameObject.AddComponent<RewardVideoCoolTime>();
+            Kit.Set(coolTime, "rewardVideo", video);
+            Kit.Set(coolTime, "coolTimeText", cool);
+            Kit.Set(coolTime, "readyObj", ready);
+            var onReady = new UnityEvent();
+            On(onReady, store, onMethod);
+            Kit.Set(coolTime, "onReady", onReady);
         }
 
         /// <summary>A purchase button and its "sold out" label in the same place (off).</summary>

@@ -822,6 +822,8 @@ public class UI_Store : MonoBehaviour
         
         getItemDirectionManager.GetCoin();
         getItemDirectionManager.GetDiamond();
+
+        gachaSystem.SetGoldBox();
         
         for (int i = 0; i < 8; i++)
         {

@@ -261,7 +261,7 @@ namespace Tests
         }
 
         [Fact]
-        public void M09_FreeRewards_GiveDiamondsAndBoxesThenCoolDown()
+        public void M09_FreeRewards_GiveDiamondsAndBoxesThenCountDownTheirCoolDowns()
         {
             Shop();
             var before = Counts();
@@ -273,13 +273,16 @@ namespace Tests
             Assert.Equal(2, CloseGacha().Count);
             Assert.Equal(10, Gained(before).Count);
 
-            foreach (var free in new[] { "FreeDiamond", "FreeWoodBox", "FreeSilverBox" })
+            foreach (var (free, left) in new[] { ("FreeWoodBox", "(10:00|09:59)"), ("FreeSilverBox", "(30:00|29:59)") })
             {
                 Assert.True(Shown(free + "CoolTime") && !Shown(free + "Ready"), free);
+                Assert.Matches("^" + left + "$", TextOf(free + "CoolTime"));
                 Assert.EndsWith("does not respond", Do("click " + free + "Button"));
             }
-            Assert.Equal(10, Data.crystal);
             Assert.Equal(10, Gained(before).Count);
+            Assert.True(Shown("FreeDiamondReady") && !Shown("FreeDiamondCoolTime"));
+            Click("FreeDiamondButton");
+            Assert.Equal(20, Data.crystal);
         }
 
         static readonly string[][] Purchases =
@@ -317,9 +320,11 @@ namespace Tests
             {
                 int coinBefore = Data.coin, diamondBefore = Data.crystal;
                 var before = Counts();
+                Do("call GachaSystem SetWoodBox");
                 Click(Purchases[purchase]);
                 Assert.False(Shown("InappLoading"));
                 Do(legendaries > 0 ? "wait 2.1" : "wait 0");
+                Assert.True(legendaries == 0 || SpriteOf("ChestImage") == "GoldBox", soldOut);
                 Assert.Equal(legendaries, CloseGacha().Count);
                 Assert.Equal(coinBefore + coins, Data.coin);
                 Assert.Equal(diamondBefore + diamonds, Data.crystal);

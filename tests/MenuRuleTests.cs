@@ -110,7 +110,7 @@ namespace Tests
         }
 
         [Fact]
-        public void RewardVideoCoolDowns_CountDownInMinutesAndSeconds()
+        public void RewardVideoCoolDowns_CountDownInMinutesAndSecondsAndEndInTheShop()
         {
             var player = PlayerInfo.Instance;
             Func<ERewardVideo, string> left = player.GetRewardVideoLeftCoolTime;
@@ -133,10 +133,17 @@ namespace Tests
             Assert.Equal("01:15", PlayerInfo.Instance.GetRewardVideoLeftCoolTime(ERewardVideo.FREE_GOLDBOX));
             Shop();
             Assert.True(Shown("FreeWoodBoxCoolTime") && !Shown("FreeWoodBoxReady"));
+            Assert.Matches("^01:1[45]$", TextOf("FreeWoodBoxCoolTime"));
             Assert.EndsWith("does not respond", Do("click FreeWoodBoxButton"));
             Assert.True(Shown("FreeSilverBoxReady") && Shown("FreeDiamondReady"));
             Click("FreeSilverBoxButton");
             Assert.Equal(2, CloseGacha().Count);
+
+            Data.rewardVideoReadyTimeList[(int)ERewardVideo.FREE_GOLDBOX] = DateTime.UtcNow.AddSeconds(-1).Ticks;
+            Do("wait 0.1");
+            Assert.True(Shown("FreeWoodBoxReady") && !Shown("FreeWoodBoxCoolTime"));
+            Click("FreeWoodBoxButton");
+            Assert.Equal(8, CloseGacha().Count);
         }
 
         [Fact]
