@@ -22,6 +22,7 @@ namespace Host
             "drag <target> <dx> <dy>     move the finger that is down on the object by dx, dy pixels\n" +
             "key <key> [down|up]         press and release a key (X, UpArrow, DownArrow, LeftArrow, RightArrow), or hold / release it\n" +
             "call <target> <method> [args]  run a handler of a component on the target (e.g. call CostumeSlot#3 SelectThis)\n" +
+            "look <target>               what the screen shows of an object: on or off, position, z rotation; an image's sprite, alpha, fill\n" +
             "wait <seconds>              let time pass\n" +
             "log                         show what the game logged since the last command (sounds, links, ads)\n" +
             "quit                        close the game\n" +
@@ -69,6 +70,9 @@ namespace Host
                         break;
                     case "call":
                         output = Call(Arg(words, 1), Arg(words, 2), words.Skip(3).ToArray());
+                        break;
+                    case "look":
+                        output = Look(Find(Arg(words, 1)));
                         break;
                     case "wait":
                         EngineLoop.Run(Number(Arg(words, 1)));
@@ -171,6 +175,21 @@ namespace Host
                 return true;
             }
             return go.GetComponents<Component>().Any(c => c != null && string.Equals(c.GetType().Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>What a screen would show of the object, images included.</summary>
+        static string Look(GameObject go)
+        {
+            var text = new StringBuilder();
+            text.AppendFormat(CultureInfo.InvariantCulture, "{0}: {1}, at x {2:0.0} y {3:0.0}, rotation {4:0.#}", go.name,
+                go.activeInHierarchy ? "on" : "off", go.transform.position.x, go.transform.position.y, go.transform.eulerAngles.z);
+            var image = go.GetComponent<Image>();
+            if (image != null)
+            {
+                text.AppendFormat(CultureInfo.InvariantCulture, "; image {0}, alpha {1:0.##}, fill {2:0.##}",
+                    image.sprite != null ? image.sprite.name : "none", image.color.a, image.fillAmount);
+            }
+            return text.ToString();
         }
 
         static string Click(GameObject go)

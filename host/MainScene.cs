@@ -86,11 +86,13 @@ namespace Host
 
             var startLoading = Kit.Image("GameStartLoading", front, 0f, 0f, Width, Height);
             startLoading.color = Color.black;
+            startLoading.raycastTarget = true;
             Label("GameStartLoadingText", startLoading.transform, "LOADING");
             Kit.Set(frontUi, "gamestartLoadingGroup", Kit.Group(startLoading.gameObject));
 
             var loading = Kit.Image("Loading", front, 0f, 0f, Width, Height);
             loading.color = Color.black;
+            loading.raycastTarget = true;
             Label("LoadingText", loading.transform, "LOADING");
             Kit.Set(frontUi, "loadingGroup", Kit.Group(loading.gameObject));
 

@@ -146,7 +146,7 @@ namespace Host
             {
                 var floor = building.floorList.FirstOrDefault(f => f != null);
                 text.AppendFormat("building {0} at y {1:0.0}: {2} floors", building.name.Replace("(Clone)", string.Empty),
-                    building.transform.position.y, building.floorList.Count);
+                    (floor != null ? floor.gameObject : building.gameObject).transform.position.y, building.floorList.Count);
                 if (floor != null)
                 {
                     text.AppendFormat(", lowest floor HP {0:N0}/{1:N0}", floor.nowHp, floor.maxHp);
@@ -166,7 +166,7 @@ namespace Host
                 return go.name + " is not on screen";
             }
             var events = EventSystem.current;
-            if (events != null && !events.enabled)
+            if (events == null ? EngineLoop.SceneObjects().Any(g => g.GetComponent<EventSystem>() != null) : !events.enabled)
             {
                 return "the screen does not take touches now";
             }

@@ -68,7 +68,7 @@ namespace Host
         /// <summary>The transform under a boss where its bombs or eggs appear.</summary>
         static Transform SpawnPos(Building boss, float y)
         {
-            return Kit.Go("SpawnPos", boss.transform, new Vector3(0f, y, 0f)).transform;
+            return Kit.Go("SpawnPos", boss.gameObject.transform, new Vector3(0f, y, 0f)).transform;
         }
 
         static void Forest()
