@@ -314,6 +314,7 @@ public class AudioManager : MonoBehaviour
     public void SFXStop()
     {
         sfxSource.Stop();
+        sfxSource2.Stop();
         sfxOff = true;
     }
     /// <summary>

@@ -76,7 +76,7 @@ public class Building : MonoBehaviour
 	    }
 		case EBuilding.RANDOM:
 		{
-            for (int num = 0; num < Random.Range(6, 12); num++)
+            for (int num = 0, floorCount = Random.Range(6, 12); num < floorCount; num++)
             {
                 GameObject gameObject = null; 
 
@@ -146,7 +146,8 @@ public class Building : MonoBehaviour
     private void BuildingInit()
 	{
 		boxCollider2D = GetComponent<BoxCollider2D>();
-        Vector2 vector = new Vector2(boxCollider2D.size.x, (float)floorObjs.Count * buildingHeight - offset * floorObjs.Count);
+        spawnBlockNum = floorList.Count;
+        Vector2 vector = new Vector2(boxCollider2D.size.x, (float)floorList.Count * buildingHeight - offset * floorList.Count);
         Vector2 colliderOffset = new Vector2(0f, vector.y / 2f);
         boxCollider2D.size = vector;
         boxCollider2D.offset = colliderOffset;
@@ -344,7 +345,7 @@ public class Building : MonoBehaviour
 		Object.Destroy(floor.gameObject);
 		IsOnGround = false;
 		int num = floorList.Count;
-		int num2 = floorObjs.Count - num;
+		int num2 = spawnBlockNum - num;
 		Vector2 vector = new Vector2(9.057971f, (float)num2 * buildingHeight);
 		Vector2 offset = new Vector2(0f, vector.y / 2f + buildingHeight *num);
 		boxCollider2D.size = vector;

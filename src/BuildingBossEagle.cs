@@ -76,11 +76,11 @@ public class BuildingBossEagle : Building
 
         float ratio = floorList[0].nowHp / (float)floorList[0].maxHp;
         // Example: health 0.65 after a dive moves the threshold from 0.9 to 0.7, then to 0.5.
-        if (ratio < targetRatio)
+        if (ratio <= targetRatio)
         {
             targetRatio -= decreaseTargetRatio;
             //한 번에 많은 데미지가 들어오면 값이 더 낮아질 수 있음
-            while (ratio < targetRatio)
+            while (ratio <= targetRatio)
             {
                 Debug.Log(targetRatio);
                 targetRatio -= decreaseTargetRatio;

@@ -124,11 +124,11 @@ public class BuildingBossSubmarine : Building
         // pattern needs a fresh crossing.
         float hpRatio = (floorList[0].nowHp / (float)floorList[0].maxHp);
         //한 번에 많은 데미지가 들어오면 값이 더 낮아질 수 있음
-        if (hpRatio < targetRatio)
+        if (hpRatio <= targetRatio)
         {
             targetRatio -= decreaseTargetRatio;
             Debug.Log(targetRatio);
-            while (hpRatio < targetRatio)
+            while (hpRatio <= targetRatio)
             {
                 Debug.Log(targetRatio);
                 targetRatio -= decreaseTargetRatio;

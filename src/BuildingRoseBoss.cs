@@ -62,10 +62,10 @@ public class BuildingRoseBoss : Building
 
         // 건물 Hp에 따라 난이도 증가
         var hpRatio = (float)((double)floorList[0].nowHp / (double)floorList[0].maxHp);
-        if (hpRatio < targetRatio)
+        if (hpRatio <= targetRatio)
         {
             targetRatio -= decreaseTargetRatio;
-            while (hpRatio < targetRatio)
+            while (hpRatio <= targetRatio)
             {
                 targetRatio -= decreaseTargetRatio;
                 yield return null;

@@ -87,17 +87,17 @@ public class CostumeSlotManager : MonoBehaviour
             headSlotList.Add(slot);
             if (headDataList[i].type == EGetCostumeType.ADVERTISEMENT)
             {
-                slot.SetColor(goldColor);
+                slot.SetColor(adColor);
                 slot.transform.SetParent(gridTransAD);
             }
             else if (headDataList[i].type == EGetCostumeType.DIAMOND)
             {
-                slot.SetColor(adColor);
+                slot.SetColor(diamondColor);
                 slot.transform.SetParent(gridTransDia);
             }
             else if (headDataList[i].type == EGetCostumeType.GOLD)
             {
-                slot.SetColor(diamondColor);
+                slot.SetColor(goldColor);
                 slot.transform.SetParent(gridTransGold);
             }
             slot.Check();
@@ -113,17 +113,17 @@ public class CostumeSlotManager : MonoBehaviour
             clothesSlotList.Add(slot);
             if (clothesList[i].type == EGetCostumeType.ADVERTISEMENT)
             {
-                slot.SetColor(goldColor);
+                slot.SetColor(adColor);
                 slot.transform.SetParent(gridTransAD);
             }
             else if (clothesList[i].type == EGetCostumeType.DIAMOND)
             {
-                slot.SetColor(adColor);
+                slot.SetColor(diamondColor);
                 slot.transform.SetParent(gridTransDia);
             }
             else if (clothesList[i].type == EGetCostumeType.GOLD)
             {
-                slot.SetColor(diamondColor);
+                slot.SetColor(goldColor);
                 slot.transform.SetParent(gridTransGold);
             }
             slot.Check();
@@ -138,17 +138,17 @@ public class CostumeSlotManager : MonoBehaviour
             pantsSlotList.Add(slot);
             if (pantsList[i].type == EGetCostumeType.ADVERTISEMENT)
             {
-                slot.SetColor(goldColor);
+                slot.SetColor(adColor);
                 slot.transform.SetParent(gridTransAD);
             }
             else if (pantsList[i].type == EGetCostumeType.DIAMOND)
             {
-                slot.SetColor(adColor);
+                slot.SetColor(diamondColor);
                 slot.transform.SetParent(gridTransDia);
             }
             else if (pantsList[i].type == EGetCostumeType.GOLD)
             {
-                slot.SetColor(diamondColor);
+                slot.SetColor(goldColor);
                 slot.transform.SetParent(gridTransGold);
             }
             slot.Check();
@@ -163,17 +163,17 @@ public class CostumeSlotManager : MonoBehaviour
             hatSlotList.Add(slot);
             if (hatList[i].type == EGetCostumeType.ADVERTISEMENT)
             {
-                slot.SetColor(goldColor);
+                slot.SetColor(adColor);
                 slot.transform.SetParent(gridTransAD);
             }
             else if (hatList[i].type == EGetCostumeType.DIAMOND)
             {
-                slot.SetColor(adColor);
+                slot.SetColor(diamondColor);
                 slot.transform.SetParent(gridTransDia);
             }
             else if (hatList[i].type == EGetCostumeType.GOLD)
             {
-                slot.SetColor(diamondColor);
+                slot.SetColor(goldColor);
                 slot.transform.SetParent(gridTransGold);
             }
             slot.Check();
@@ -188,17 +188,17 @@ public class CostumeSlotManager : MonoBehaviour
             shieldSlotList.Add(slot);
             if (shieldList[i].type == EGetCostumeType.ADVERTISEMENT)
             {
-                slot.SetColor(goldColor);
+                slot.SetColor(adColor);
                 slot.transform.SetParent(gridTransAD);
             }
             else if (shieldList[i].type == EGetCostumeType.DIAMOND)
             {
-                slot.SetColor(adColor);
+                slot.SetColor(diamondColor);
                 slot.transform.SetParent(gridTransDia);
             }
             else if (shieldList[i].type == EGetCostumeType.GOLD)
             {
-                slot.SetColor(diamondColor);
+                slot.SetColor(goldColor);
                 slot.transform.SetParent(gridTransGold);
             }
             slot.Check();

@@ -70,6 +70,7 @@ public class CustomButtonCollider2d : MonoBehaviour
                 {
                     if (hit2D.collider == this.collider2D)
                     {
+                        pointerId = Input.GetTouch(i).fingerId;
                         onDownEvent.Invoke();
                         switch (type)
                         {
@@ -85,8 +86,11 @@ public class CustomButtonCollider2d : MonoBehaviour
                     }
                 }
             }
-            else if (Input.GetTouch(i).phase == TouchPhase.Canceled)
+            else if ((Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
+                && Input.GetTouch(i).fingerId == pointerId)
             {
+                pointerId = -99;
+                onUpEvent.Invoke();
                 Reset();
             }
         }

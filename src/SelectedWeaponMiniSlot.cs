@@ -31,7 +31,7 @@ public class SelectedWeaponMiniSlot : MonoBehaviour
         
         long bonusPerc = InventoryManager.Instance.GetBonusPercent();
 
-        weaponBonusDamageText.text = string.Format("+{0} ({1}%)", (int)(selectedWeapon.Damage * bonusPerc / 100), bonusPerc);
+        weaponBonusDamageText.text = string.Format("+{0} ({1}%)", selectedWeapon.Damage * bonusPerc / 100, bonusPerc);
 
         totalBonusText.text = string.Format("+{0}%", bonusPerc);
     }

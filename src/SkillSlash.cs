@@ -11,6 +11,8 @@ public class SkillSlash : MonoBehaviour
 
     long myHp = 30, startHp;
 
+    bool isDead = false;
+
     private void Awake()
     {
         transform = GetComponent<Transform>();
@@ -30,6 +32,7 @@ public class SkillSlash : MonoBehaviour
 
     void SelfDie()
     {
+        isDead = true;
         UIGameManager.Instance.TouchBlockOff();
 
         if (followCamera)
@@ -70,7 +73,7 @@ public class SkillSlash : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D col)
     {
         Floor floor = col.GetComponentInParent<Floor>();
-        if (floor == null) return;
+        if (floor == null || isDead) return;
 
         if (myHp >= floor.nowHp + 1)
         {

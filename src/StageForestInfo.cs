@@ -1,6 +1,6 @@
 /*
  * Sets up the forest stage: it registers itself with BuildingManager, sets the camera colour,
- * spawns wood, slime, flower and rose-boss prefabs above the player, and plays break-apart
+ * spawns wood, mushroom, slime, flower and rose-boss prefabs above the player, and plays break-apart
  * effects. Most effects go through GameManager.BrokenEffect with per-kind default counts. The vine
  * leaf effect is instead driven directly: one shared particle system is moved, aimed and scaled
  * before each burst. Vine objects reach that effect through the static Instance, so this stage
@@ -163,7 +163,7 @@ public class StageForestInfo : StageInfo
 
    public override void SpawnSecondSpecial()
    {
-      var gameObj = Instantiate(slimeSrc, new Vector3(0, PlayerController.Instance.transform.position.y + 16, 0), Quaternion.identity);
+      var gameObj = Instantiate(mushroomSrc, new Vector3(0, PlayerController.Instance.transform.position.y + 16, 0), Quaternion.identity);
       Building newSpawn = gameObj.GetComponent<Building>();
       BuildingManager.Instance.AddBuilding(newSpawn);
    }

@@ -130,13 +130,13 @@ public class UI_DressingRoom : MonoBehaviour
         switch (getType)
         {
             case EGetCostumeType.DIAMOND:
-                buyPopup.SetColor(slotManager.adColor);
-                break;
-            case EGetCostumeType.GOLD:
                 buyPopup.SetColor(slotManager.diamondColor);
                 break;
-            case EGetCostumeType.ADVERTISEMENT:
+            case EGetCostumeType.GOLD:
                 buyPopup.SetColor(slotManager.goldColor);
+                break;
+            case EGetCostumeType.ADVERTISEMENT:
+                buyPopup.SetColor(slotManager.adColor);
                 break;
         }
 

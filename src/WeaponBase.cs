@@ -357,8 +357,8 @@ public class WeaponBase : MonoBehaviour
                 {
                     floor.fbe.HitSound();
                     floor.HitColor();
+                    GameManager.Instance.PlayTempParticle(floor.transform.position + Vector3.up * 1.5f);
                 }
-                GameManager.Instance.PlayTempParticle(floor.transform.position + Vector3.up * 1.5f);
                 
             }
             Debug.Log("total Time = " + total);
@@ -377,12 +377,12 @@ public class WeaponBase : MonoBehaviour
                     }
                 }
             }
-            foreach (SpriteRenderer sR in floor.spriteRenderer)
-            {
-                sR.sortingOrder -= 100;
-            }
             if (floor != null)
             {
+                foreach (SpriteRenderer sR in floor.spriteRenderer)
+                {
+                    sR.sortingOrder -= 100;
+                }
                 floor.myBuilding.rigidbody2D.velocity = Vector2.zero;
                 UIGameManager.Instance.FlashScreen(0.1f, 0.1f);
                 GameManager.Instance.ShakePositionCamera(0.3f, 0.8f);

@@ -18,7 +18,7 @@ public class WoodEffect : FloorBreakEffect
 
 	public override void HitSound()
 	{
-        switch (UnityEngine.Random.Range((int)0, 1))
+        switch (UnityEngine.Random.Range((int)0, 3))
         {
             case 0:
                 AudioManager.Instance.PlaySFX("wood_hit1");

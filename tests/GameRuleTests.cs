@@ -38,6 +38,15 @@ namespace Tests
                 Assert.Equal(hp, BuildingManager.Instance.BUILDINGHP);
             }
 
+            // Levels 4 to 6 send the second tier: the wood building, or now and then the mushroom building.
+            string name = "Wood2Building";
+            for (int i = 0; i < 20 && (name == "Wood2Building" || name == "ItemBox"); i++)
+            {
+                NextBuildingAtLevel(5);
+                name = Shown(Do("wait 0.5", "screen")).name;
+            }
+            Assert.Equal("MushroomBuilding", name);
+
             // The bonus box chance opens after the third level-up; a box landing costs no heart and goes.
             Do("call BuildingManager SetBuildingLevel 11");
             for (int i = 0; i < 40 && Shown(Screen()).name != "ItemBox"; i++)

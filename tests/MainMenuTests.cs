@@ -446,6 +446,9 @@ namespace Tests
             Click("CostumeButton");
             Do("wait 1");
             Click("CostumeSlot#2");
+            var slots = Commands.Find("CostumeContent").GetComponent<CostumeSlotManager>();
+            Assert.Equal(slots.goldColor.outlineColor, Child("CostumeSlot#2", "SlotBg").GetComponent<Image>().color);
+            Assert.Equal(slots.goldColor.outlineColor, Commands.Find("BuySlotBg").GetComponent<Image>().color);
             Assert.Equal("Spiky Hair", TextOf("BuyCostumeNameText"));
             Assert.Equal("3,000", TextOf("BuyCostumePriceText"));
             Assert.True(Shown("BuyCoinText"));
@@ -463,6 +466,7 @@ namespace Tests
 
             Click("ShieldButton", "CostumeSlot#5");
             Assert.Equal("Royal Shield", TextOf("BuyCostumeNameText"));
+            Assert.Equal(slots.diamondColor.outlineColor, Commands.Find("BuySlotBg").GetComponent<Image>().color);
             Assert.True(Shown("BuyDiamondText"));
             Click("BuyButton", "CostumeSlot#6");
             Assert.Equal(0, Data.crystal);
@@ -513,6 +517,8 @@ namespace Tests
             Assert.Contains("CoinText: 500", screen);
             Assert.Contains("DiamondText: 7", screen);
             Assert.Equal(2, Counts().Values.Sum());
+            Do("call InventoryManager execute2");
+            Assert.Equal(saved, Saved());
 
             Do("call MainCanvas Reset");
             Restart();
