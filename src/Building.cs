@@ -60,56 +60,55 @@ public class Building : MonoBehaviour
 	    {
 	        for (int j = 0; j < floorObjs.Count; j++)
 	        {
-	            GameObject gameObject3 = Object.Instantiate(floorObjs[j], transform);
-	            Transform component3 = gameObject3.transform;
-	            Floor component4 = gameObject3.GetComponent<Floor>();
+	            GameObject floorObj = Object.Instantiate(floorObjs[j], transform);
+	            Transform floorTransform = floorObj.transform;
+	            Floor floor = floorObj.GetComponent<Floor>();
 	            if (j == 0)
 	            {
-	                buildingHeight = component4.spriteRenderer[0].bounds.size.y;
+	                buildingHeight = floor.spriteRenderer[0].bounds.size.y;
 	            }
-	            component3.localPosition = new Vector3(0f, buildingHeight * (float)j, 0f);
-	            component4.myBuilding = this;
-	            floorList.Add(component4);
-	            component4.SetHp(BuildingManager.Instance.BUILDINGHP * 20); 
+	            floorTransform.localPosition = new Vector3(0f, buildingHeight * j, 0f);
+	            floor.myBuilding = this;
+	            floorList.Add(floor);
+	            floor.SetHp(BuildingManager.Instance.BUILDINGHP * 20); 
 	        }
 	        break;
 	    }
 		case EBuilding.RANDOM:
 		{
-            for (int num = 0, floorCount = Random.Range(6, 12); num < floorCount; num++)
+            for (int floorIndex = 0, floorCount = Random.Range(6, 12); floorIndex < floorCount; floorIndex++)
             {
-                GameObject gameObject = null; 
+                GameObject floorPrefab = null; 
 
                 // 건물 종류 선정
-                if (Random.Range(0f, 100f) <= randomAnothorPercent && num != 0)
+                if (Random.Range(0f, 100f) <= randomAnothorPercent && floorIndex != 0)
                 {
-                    gameObject = floorObjs[Random.Range(1, floorObjs.Count)];
+                    floorPrefab = floorObjs[Random.Range(1, floorObjs.Count)];
                 }
                 else
                 {
-                    gameObject = floorObjs[0];
+                    floorPrefab = floorObjs[0];
                 }
 
-                GameObject gameObject2 = Object.Instantiate(gameObject, transform);
-                Transform component = gameObject2.transform;
-                Floor component2 = gameObject2.GetComponent<Floor>();
-                if (num == 0)
+                GameObject floorObj = Object.Instantiate(floorPrefab, transform);
+                Transform floorTransform = floorObj.transform;
+                Floor floor = floorObj.GetComponent<Floor>();
+                if (floorIndex == 0)
                 {
-                    buildingHeight = component2.spriteRenderer[0].bounds.size.y;
-                    component.localPosition = new Vector3(0f, buildingHeight * (float)num, 0f);
+                    buildingHeight = floor.spriteRenderer[0].bounds.size.y;
+                    floorTransform.localPosition = new Vector3(0f, buildingHeight * floorIndex, 0f);
                 }
                 else
                 {
-                    component.localPosition = new Vector3(0f, buildingHeight * (float)num - offset*num, 0f);
+                    floorTransform.localPosition = new Vector3(0f, buildingHeight * floorIndex - offset*floorIndex, 0f);
                 }
-                SpriteRenderer[] array = component2.spriteRenderer;
-                foreach (SpriteRenderer spriteRenderer in array)
+                foreach (SpriteRenderer spriteRenderer in floor.spriteRenderer)
                 {
-                    spriteRenderer.sortingOrder = num;
+                    spriteRenderer.sortingOrder = floorIndex;
                 }
-                component2.myBuilding = this;
-                floorList.Add(component2);
-                component2.SetHp(BuildingManager.Instance.BUILDINGHP);
+                floor.myBuilding = this;
+                floorList.Add(floor);
+                floor.SetHp(BuildingManager.Instance.BUILDINGHP);
             }
             break;
 	    }
@@ -117,26 +116,25 @@ public class Building : MonoBehaviour
 	    {
 	        for (int i = 0; i < floorObjs.Count; i++)
 	        {
-	            GameObject gameObject4 = Object.Instantiate(floorObjs[i], transform);
-	            Transform component5 = gameObject4.transform;
-	            Floor component6 = gameObject4.GetComponent<Floor>();
+	            GameObject floorObj = Object.Instantiate(floorObjs[i], transform);
+	            Transform floorTransform = floorObj.transform;
+	            Floor floor = floorObj.GetComponent<Floor>();
 	            if (i == 0)
 	            {
-	                buildingHeight = component6.spriteRenderer[0].bounds.size.y;
-	                component5.localPosition = new Vector3(0f, buildingHeight * (float)i, 0f);
+	                buildingHeight = floor.spriteRenderer[0].bounds.size.y;
+	                floorTransform.localPosition = new Vector3(0f, buildingHeight * i, 0f);
 	            }
 	            else
 	            {
-	                component5.localPosition = new Vector3(0f, buildingHeight * (float)i - offset * i, 0f);
+	                floorTransform.localPosition = new Vector3(0f, buildingHeight * i - offset * i, 0f);
 	            }
-	            SpriteRenderer[] array2 = component6.spriteRenderer;
-	            foreach (SpriteRenderer spriteRenderer2 in array2)
+	            foreach (SpriteRenderer spriteRenderer in floor.spriteRenderer)
 	            {
-	                spriteRenderer2.sortingOrder = 5 + i;
+	                spriteRenderer.sortingOrder = 5 + i;
 	            }
-	            component6.myBuilding = this;
-	            floorList.Add(component6);
-	            component6.SetHp(BuildingManager.Instance.BUILDINGHP);
+	            floor.myBuilding = this;
+	            floorList.Add(floor);
+	            floor.SetHp(BuildingManager.Instance.BUILDINGHP);
 	        }
 	        break;
 	    }
@@ -147,9 +145,9 @@ public class Building : MonoBehaviour
 	{
 		boxCollider2D = GetComponent<BoxCollider2D>();
         spawnBlockNum = floorList.Count;
-        Vector2 vector = new Vector2(boxCollider2D.size.x, (float)floorList.Count * buildingHeight - offset * floorList.Count);
-        Vector2 colliderOffset = new Vector2(0f, vector.y / 2f);
-        boxCollider2D.size = vector;
+        Vector2 colliderSize = new Vector2(boxCollider2D.size.x, floorList.Count * buildingHeight - offset * floorList.Count);
+        Vector2 colliderOffset = new Vector2(0f, colliderSize.y / 2f);
+        boxCollider2D.size = colliderSize;
         boxCollider2D.offset = colliderOffset;
         IsOnGround = false;
         int buildingLevel = BuildingManager.Instance.BUILDINGLEVEL;
@@ -167,7 +165,7 @@ public class Building : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (rigidbody2D.velocity.y < 0f - limitVelocity)
+        if (rigidbody2D.velocity.y < -limitVelocity)
         {
             rigidbody2D.velocity = Vector2.down * limitVelocity;
         }
@@ -180,14 +178,14 @@ public class Building : MonoBehaviour
 
     private void LateUpdate()
     {
-        float num3 = 0f;
+        float lowestFloorY = 0f;
         if (floorList.Count > 0)
         {
-            num3 = floorList[0].transform.position.y;
+            lowestFloorY = floorList[0].transform.position.y;
         }
         if (BuildingManager.Instance.IsBetterNearBuilding(this))
         {
-            if (num3 <= -2.9f + 2f)
+            if (lowestFloorY <= -2.9f + 2f)
             {
                 if (floorAnchor == EFloorAnchor.ALL)
                 {
@@ -208,17 +206,17 @@ public class Building : MonoBehaviour
             }
         }
 
-        if (num3 < -2.9f)
+        if (lowestFloorY < -2.9f)
         {
             rigidbody2D.velocity = Vector2.zero;
             rigidbody2D.isKinematic = true;
             Vector3 position = transform.position;
-            float num4 = 0f;
+            float lowestFloorLocalY = 0f;
             if (floorList.Count > 0)
             {
-                num4 = floorList[0].transform.localPosition.y;
+                lowestFloorLocalY = floorList[0].transform.localPosition.y;
             }
-            position.y = -2.9f - num4;
+            position.y = -2.9f - lowestFloorLocalY;
             transform.position = position;
 
             if (!IsOnGround)
@@ -344,12 +342,12 @@ public class Building : MonoBehaviour
 		}
 		Object.Destroy(floor.gameObject);
 		IsOnGround = false;
-		int num = floorList.Count;
-		int num2 = spawnBlockNum - num;
-		Vector2 vector = new Vector2(9.057971f, (float)num2 * buildingHeight);
-		Vector2 offset = new Vector2(0f, vector.y / 2f + buildingHeight *num);
-		boxCollider2D.size = vector;
-		boxCollider2D.offset = offset;
+		int remainingFloors = floorList.Count;
+		int destroyedFloors = spawnBlockNum - remainingFloors;
+		Vector2 colliderSize = new Vector2(9.057971f, destroyedFloors * buildingHeight);
+		Vector2 colliderOffset = new Vector2(0f, colliderSize.y / 2f + buildingHeight *remainingFloors);
+		boxCollider2D.size = colliderSize;
+		boxCollider2D.offset = colliderOffset;
 		if (myBuildingType != EBuilding.BOSS)
 		{
 			if (rigidbody2D.isKinematic)

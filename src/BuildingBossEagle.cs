@@ -102,16 +102,16 @@ public class BuildingBossEagle : Building
         yield return null;
     }
 
-    void EggSpawn(out Transform bombTrans)
+    void EggSpawn(out Transform eggTrans)
     {
-        GameObject bomb = Instantiate(eggSrc, spawnPosTrans.position, Quaternion.identity);
-        bomb.transform.localScale = Vector3.zero;
-        Building floorPoison = bomb.GetComponent<Building>();
-        floorPoison.GetComponent<Rigidbody2D>().isKinematic = true;
-        floorPoison.GetComponent<Rigidbody2D>().gravityScale = 2f;
-        floorPoison.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
-        floorPoison.AllSetHp(1);
-        bombTrans = bomb.transform;
+        GameObject egg = Instantiate(eggSrc, spawnPosTrans.position, Quaternion.identity);
+        egg.transform.localScale = Vector3.zero;
+        Building eggBuilding = egg.GetComponent<Building>();
+        eggBuilding.GetComponent<Rigidbody2D>().isKinematic = true;
+        eggBuilding.GetComponent<Rigidbody2D>().gravityScale = 2f;
+        eggBuilding.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
+        eggBuilding.AllSetHp(1);
+        eggTrans = egg.transform;
     }
 
     /// <summary>

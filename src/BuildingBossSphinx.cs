@@ -22,7 +22,7 @@ public class BuildingBossSphinx : Building
     Sprite invinsibleSphinxSprite;
 
     bool isSkilling = false;
-    bool isInvinsible = false;
+    bool isInvincible = false;
     bool isDropDown = false;
     bool isDownSkill = false;
 
@@ -114,10 +114,10 @@ public class BuildingBossSphinx : Building
 
     void PartternStart()
     {
-        // isInvinsible is set on the first run and never cleared here, so only the first crossing
+        // isInvincible is set on the first run and never cleared here, so only the first crossing
         // is invincible.
-        if (!isInvinsible)
-            StartCoroutine(PatternInvinsibleCoroutine());
+        if (!isInvincible)
+            StartCoroutine(PatternInvincibleCoroutine());
         else
             StartCoroutine(PartternCoroutine());
     }
@@ -143,11 +143,11 @@ public class BuildingBossSphinx : Building
         rigidbody2D.velocity = Vector3.up * -50;
     }
 
-    IEnumerator PatternInvinsibleCoroutine()
+    IEnumerator PatternInvincibleCoroutine()
     {
-        isInvinsible = true;
+        isInvincible = true;
         isSkilling = true;
-        isInvinsible = true;
+        isInvincible = true;
 
         Debug.Log("스킬 시작함");
         transform.DOMoveY(targetY, 0.6f);

@@ -85,7 +85,7 @@ public class BuildingManager : MonoBehaviour
     {
         get
         {
-            return (float)BUILDINGLEVEL / (float)BuildingMaxLevel;
+            return (float)BUILDINGLEVEL / BuildingMaxLevel;
         }
     }
     //각 층을 진행할때마다 강해지는 건물들의 체력
@@ -171,7 +171,7 @@ public class BuildingManager : MonoBehaviour
         this.BUILDINGLEVEL = startLevel;
         this.BuildingMaxLevel = 40;
         UIGameManager.Instance.SetWaveNum(this.BUILDINGLEVEL);
-        UIGameManager.Instance.SetGameProgress((float)this.BUILDINGLEVEL / (float)BuildingMaxLevel);
+        UIGameManager.Instance.SetGameProgress((float)this.BUILDINGLEVEL / BuildingMaxLevel);
         UIGameManager.Instance.KillIconRefresh();
     }
     private void BuildingLevelUp()
@@ -182,14 +182,14 @@ public class BuildingManager : MonoBehaviour
         BUILDINGLEVEL += 1;
         GoogleAnalyticsV3.instance.LogEvent("진행도", "진행도", string.Format("Start Wave {0}", BUILDINGLEVEL), 1);
 
-        if ((int)PlayerInfo.Instance.myData.myBestWave < this.BUILDINGLEVEL)
+        if (PlayerInfo.Instance.myData.myBestWave < this.BUILDINGLEVEL)
         {
-            PlayerInfo.Instance.myData.myBestWave = (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)this.BUILDINGLEVEL;
+            PlayerInfo.Instance.myData.myBestWave = this.BUILDINGLEVEL;
             PlayerInfo.Instance.SaveData();
             GoogleAnalyticsV3.instance.LogEvent("진행도", "진행도", string.Format("First Start Wave {0}", BUILDINGLEVEL), 1);
         }
         UIGameManager.Instance.SetWaveNum(this.BUILDINGLEVEL);
-        UIGameManager.Instance.SetGameProgress((float)this.BUILDINGLEVEL / (float)BuildingMaxLevel);
+        UIGameManager.Instance.SetGameProgress((float)this.BUILDINGLEVEL / BuildingMaxLevel);
         UIGameManager.Instance.KillIconRefresh();
     }
     /// <summary>
@@ -224,8 +224,8 @@ public class BuildingManager : MonoBehaviour
             Time.timeScale = 1f;
             yield break;
         }
-        GameObject obj = Instantiate(tutorialBuildingSrc, PlayerController.Instance.transform.position + Vector3.up * spawnHeight, Quaternion.identity);
-        Building build = obj.GetComponent<Building>();
+        GameObject buildingObj = Instantiate(tutorialBuildingSrc, PlayerController.Instance.transform.position + Vector3.up * spawnHeight, Quaternion.identity);
+        Building build = buildingObj.GetComponent<Building>();
         AddBuilding(build);
         if (tutorialBuildingSpawnNum == 1)
         {
@@ -480,7 +480,7 @@ public class BuildingManager : MonoBehaviour
     {
         // The box is placed spawnHeight above the player like a building and tracked in the same
         // list, so removing it also starts the next step.
-        GameObject go = Instantiate(itemSrc, PlayerController.Instance.transform.position + Vector3.up * spawnHeight, Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(itemSrc, PlayerController.Instance.transform.position + Vector3.up * spawnHeight, Quaternion.identity);
         Building spawnBuilding = go.GetComponent<Building>();
         AddBuilding(spawnBuilding);
     }

@@ -20,15 +20,15 @@ public class Clock : MonoBehaviour
         var second = d.Second;
         prevSec = second;
         var hour = d.Hour;
-        var sp = 360 / 60;
-        var sp2 = 360 / 12;
+        var degreesPerTick = 360 / 60;
+        var degreesPerHour = 360 / 12;
 
-        var anglePerMinute = sp * minute;
-        var anglePerSec = sp * second;
-        var anglePerHour = sp2 * hour;
-        this.minuteTrans.localRotation = Quaternion.Euler(0, 0, -anglePerMinute);
-        this.secondsTrans.localRotation = Quaternion.Euler(0, 0, -anglePerSec);
-        this.hourTrans.localRotation = Quaternion.Euler(0, 0, -anglePerHour);
+        var minuteAngle = degreesPerTick * minute;
+        var secondAngle = degreesPerTick * second;
+        var hourAngle = degreesPerHour * hour;
+        this.minuteTrans.localRotation = Quaternion.Euler(0, 0, -minuteAngle);
+        this.secondsTrans.localRotation = Quaternion.Euler(0, 0, -secondAngle);
+        this.hourTrans.localRotation = Quaternion.Euler(0, 0, -hourAngle);
     }
 
     private void LateUpdate()
@@ -36,23 +36,23 @@ public class Clock : MonoBehaviour
         DateTime d = System.DateTime.Now;
         if (prevSec != d.Second)
         {
-            var secSp = 360 / 60;
-            var anglePerSec = secSp * d.Second;
-            this.secondsTrans.localRotation = Quaternion.Euler(0, 0, -anglePerSec);
+            var degreesPerSecond = 360 / 60;
+            var secondAngle = degreesPerSecond * d.Second;
+            this.secondsTrans.localRotation = Quaternion.Euler(0, 0, -secondAngle);
         }
 
         if (prevMinute != d.Minute)
         {
-            var sp = 360 / 60;
-            var anglePerMinute = sp * d.Minute;
-            this.minuteTrans.localRotation = Quaternion.Euler(0, 0, -anglePerMinute);
+            var degreesPerMinute = 360 / 60;
+            var minuteAngle = degreesPerMinute * d.Minute;
+            this.minuteTrans.localRotation = Quaternion.Euler(0, 0, -minuteAngle);
         }
 
         if (prevHour != d.Hour)
         {
-            var sp2 = 360 / 12;
-            var anglePerHour = sp2 * d.Hour;
-            this.hourTrans.localRotation = Quaternion.Euler(0, 0, -anglePerHour);
+            var degreesPerHour = 360 / 12;
+            var hourAngle = degreesPerHour * d.Hour;
+            this.hourTrans.localRotation = Quaternion.Euler(0, 0, -hourAngle);
         }
 
         prevSec = d.Second;

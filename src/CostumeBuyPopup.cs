@@ -219,8 +219,8 @@ public class CostumeBuyPopup : MonoBehaviour
 
     public void ShowADSuccess()
     {
-        var num = 0;
-        var oriNum = 0;
+        var showADCount = 0;
+        var needADCount = 0;
         bool buy = false;
         string type = string.Empty;
 
@@ -234,10 +234,10 @@ public class CostumeBuyPopup : MonoBehaviour
                     buy = true;
                 }
 
-                num = PlayerInfo.Instance.GetShowCostumeADCount(clothesData.key);
-                oriNum = clothesData.price;
+                showADCount = PlayerInfo.Instance.GetShowCostumeADCount(clothesData.key);
+                needADCount = clothesData.price;
 
-                priceText.text = (clothesData.price - num).ToString("N0");
+                priceText.text = (clothesData.price - showADCount).ToString("N0");
                 priceText.text += " LEFT";
                 type = "상의";
                 break;
@@ -249,9 +249,9 @@ public class CostumeBuyPopup : MonoBehaviour
                     buy = true;
                 }
 
-                num = PlayerInfo.Instance.GetShowCostumeADCount(headData.key);
-                oriNum = headData.price;
-                priceText.text = (headData.price - num).ToString("N0");
+                showADCount = PlayerInfo.Instance.GetShowCostumeADCount(headData.key);
+                needADCount = headData.price;
+                priceText.text = (headData.price - showADCount).ToString("N0");
                 priceText.text += " LEFT";
                 type = "머리";
                 break;
@@ -263,9 +263,9 @@ public class CostumeBuyPopup : MonoBehaviour
                     buy = true;
                 }
 
-                num = PlayerInfo.Instance.GetShowCostumeADCount(pantsData.key);
-                oriNum = pantsData.price;
-                priceText.text = (pantsData.price - num).ToString("N0");
+                showADCount = PlayerInfo.Instance.GetShowCostumeADCount(pantsData.key);
+                needADCount = pantsData.price;
+                priceText.text = (pantsData.price - showADCount).ToString("N0");
                 priceText.text += " LEFT";
                 type = "바지";
                 break;
@@ -277,9 +277,9 @@ public class CostumeBuyPopup : MonoBehaviour
                     buy = true;
                 }
 
-                num = PlayerInfo.Instance.GetShowCostumeADCount(hatData.key);
-                oriNum = hatData.price;
-                priceText.text = (hatData.price - num).ToString("N0");
+                showADCount = PlayerInfo.Instance.GetShowCostumeADCount(hatData.key);
+                needADCount = hatData.price;
+                priceText.text = (hatData.price - showADCount).ToString("N0");
                 priceText.text += " LEFT";
                 type = "모자";
                 break;
@@ -291,9 +291,9 @@ public class CostumeBuyPopup : MonoBehaviour
                     buy = true;
                 }
 
-                num = PlayerInfo.Instance.GetShowCostumeADCount(shieldData.key);
-                oriNum = shieldData.price;
-                priceText.text = (shieldData.price - num).ToString("N0");
+                showADCount = PlayerInfo.Instance.GetShowCostumeADCount(shieldData.key);
+                needADCount = shieldData.price;
+                priceText.text = (shieldData.price - showADCount).ToString("N0");
                 priceText.text += " LEFT";
                 type = "방패";
                 break;

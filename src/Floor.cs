@@ -35,10 +35,9 @@ public class Floor : MonoBehaviour
 	{
 		shaderSpriteCustom = Shader.Find("Sprites/DefaultColorFlash");
 		spriteRenderer = GetComponentsInChildren<SpriteRenderer>();
-		SpriteRenderer[] array = spriteRenderer;
-		foreach (SpriteRenderer spriteRenderer in array)
+		foreach (SpriteRenderer sr in spriteRenderer)
 		{
-			spriteRenderer.material.shader = shaderSpriteCustom;
+			sr.material.shader = shaderSpriteCustom;
 		}
 		modelTrans = transform.Find("Sprite");
 		anim = GetComponentInChildren<Animator>();
@@ -55,7 +54,7 @@ public class Floor : MonoBehaviour
 
 	public void AnimatorAction()
 	{
-		if ((bool)anim)
+		if (anim)
 		{
 			anim.SetTrigger("Action");
 		}
@@ -63,11 +62,11 @@ public class Floor : MonoBehaviour
 
     public void Skill()
     {
-        if ((bool)anim)
+        if (anim)
         {
             anim.SetBool("Skill", true);
         }
-        if ((bool)anim)
+        if (anim)
         {
             anim.SetTrigger("SkillAction");
         }
@@ -75,7 +74,7 @@ public class Floor : MonoBehaviour
 
     public void SkillOver()
     {
-        if ((bool)anim)
+        if (anim)
         {
             anim.SetBool("Skill", false);
         }
@@ -112,7 +111,7 @@ public class Floor : MonoBehaviour
 
     public void BouncePosition()
     {
-        modelTrans.DOShakePosition(0.15f, 0.2f, (int)30);
+        modelTrans.DOShakePosition(0.15f, 0.2f, 30);
     }
 
 	public bool Hit(long damage, bool isCritical = false, float ratio = 1)
@@ -178,7 +177,7 @@ public class Floor : MonoBehaviour
 		{
 			HitColor();
 
-            if ((bool)fbe)
+            if (fbe)
             {
                 fbe.HitSound();
             }
@@ -197,23 +196,21 @@ public class Floor : MonoBehaviour
 	{
 		float flashTime = 0f;
 		float flashDuration = 0.2f;
-		SpriteRenderer[] array = spriteRenderer;
-		foreach (SpriteRenderer spriteRenderer in array)
+		foreach (SpriteRenderer sr in spriteRenderer)
 		{
-			spriteRenderer.sharedMaterial.SetFloat("_FlashAmount", 1f);
+			sr.sharedMaterial.SetFloat("_FlashAmount", 1f);
 		}
 		while (true)
 		{            
 			flashTime += Time.unscaledDeltaTime;
-			float num = flashTime / flashDuration;
-			float w = 1f - num;
+			float ratio = flashTime / flashDuration;
+			float w = 1f - ratio;
 			w = Mathf.Clamp01(w);
-			array = spriteRenderer;
-			foreach (SpriteRenderer spriteRenderer2 in array)
+			foreach (SpriteRenderer sr in spriteRenderer)
 			{
-				spriteRenderer2.sharedMaterial.SetFloat("_FlashAmount", w);
+				sr.sharedMaterial.SetFloat("_FlashAmount", w);
 			}
-			if (num >= 1f)
+			if (ratio >= 1f)
 			{
 				break;
 			}
@@ -223,7 +220,7 @@ public class Floor : MonoBehaviour
 
 	public void Destroy()
 	{
-		if ((bool)myBuilding)
+		if (myBuilding)
 		{
 		    myBuilding.DestroyMe(this);
         }
@@ -235,11 +232,11 @@ public class Floor : MonoBehaviour
 
 	public void DestroyEffect()
 	{
-		if ((bool)fbe)
+		if (fbe)
 		{
 			fbe.BrokenEffect();
 		}
-		if ((bool)fbe)
+		if (fbe)
 		{
 			fbe.BrokenSound();
 		}

@@ -68,7 +68,7 @@ public class FloorPoison : Floor
 
 	private void Effect()
 	{
-		if ((bool)effect)
+		if (effect)
 		{
 			effect.BrokenEffect();
 			effect.BrokenSound();

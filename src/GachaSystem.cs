@@ -74,11 +74,11 @@ public class GachaSystem : MonoBehaviour
             prevSpawnObj.SetActive(false);
         }
 
-        var obj = Instantiate(getItemSlotSrc, contentTrans);
-        var getItemSlot = obj.GetComponent<GetItemSlot>();
+        var slotObj = Instantiate(getItemSlotSrc, contentTrans);
+        var getItemSlot = slotObj.GetComponent<GetItemSlot>();
         getItemSlot.SetData(key);
 
-        prevSpawnObj = obj;
+        prevSpawnObj = slotObj;
         getItemSlotList.Add(getItemSlot);
     }
 

@@ -167,25 +167,25 @@ public class GameManager : MonoBehaviour
 
     public void ShieldEffect(Vector3 pos)
     {
-        var ys = PlayerController.Instance.transform.position;
-        ys.y = pos.y;
+        var effectPos = PlayerController.Instance.transform.position;
+        effectPos.y = pos.y;
 
         if (shieldBounceEffectSrc)
         {
-            GameObject obj = Instantiate(shieldBounceEffectSrc, ys, Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(shieldBounceEffectSrc, effectPos, Quaternion.identity);
         }
     }
 
     public void WarningGenerate(Vector3 pos)
     {
-        GameObject obj = Instantiate(warningObj, pos, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(warningObj, pos, Quaternion.identity);
     }
 
     public void HitParticle(Vector3 pos, Quaternion rot)
     {
         if (hitSrc)
         {
-            GameObject obj = Instantiate(hitSrc, pos, rot) as GameObject;
+            GameObject obj = Instantiate(hitSrc, pos, rot);
             if (obj)
             {
                 obj.transform.localScale = Vector3.one;
@@ -208,22 +208,22 @@ public class GameManager : MonoBehaviour
     {
         Vector3 pos = Camera.main.transform.position;
         pos.z = 0.0f;
-        GameObject dustObj = Instantiate(skillActiveRedDustSrc, pos, Quaternion.identity) as GameObject;
+        GameObject dustObj = Instantiate(skillActiveRedDustSrc, pos, Quaternion.identity);
 
         GameObject redobj = Instantiate(skillActiveRedSrc, 
             PlayerController.Instance.transform.position + (Vector3.up * 0.7f), 
-            Quaternion.identity) as GameObject;
+            Quaternion.identity);
     }
 
     public void BlueActiveEffect()
     {
         Vector3 pos = Camera.main.transform.position;
         pos.z = 0.0f;
-        GameObject dustObj = Instantiate(skillActiveDustSrc, pos, Quaternion.identity) as GameObject;
+        GameObject dustObj = Instantiate(skillActiveDustSrc, pos, Quaternion.identity);
 
         GameObject blueobj = Instantiate(skillActiveSrc, 
             PlayerController.Instance.transform.position + (Vector3.up * 0.7f), 
-            Quaternion.identity) as GameObject;
+            Quaternion.identity);
     }
 
     IEnumerator SkillActionBGCoroutine(bool isSameTime)

@@ -179,8 +179,7 @@ public class InventoryManager : MonoBehaviour
         string loadData = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("INVENTORY");            //로드(Loading)하는 함수 GetString 호출 할때는 key값만 넣어주면됨
         if (string.IsNullOrEmpty(loadData) == false)
         {
-            string str = loadData;
-            MyInventoryData clone = JsonUtility.FromJson<MyInventoryData>(str);
+            MyInventoryData clone = JsonUtility.FromJson<MyInventoryData>(loadData);
 
             myData = clone;
 

@@ -385,8 +385,8 @@ public class PlayerController : MonoBehaviour
     {
         yield return new WaitForSeconds(0.05f);
 
-        GameObject obj = Instantiate(skillEffectSrc, Instance.transform.position + new Vector3(0f, 1.8f, 0f), Quaternion.identity);
-        var skill = obj.GetComponent<SkillSlash>();
+        GameObject slashObj = Instantiate(skillEffectSrc, Instance.transform.position + new Vector3(0f, 1.8f, 0f), Quaternion.identity);
+        var skill = slashObj.GetComponent<SkillSlash>();
         skill.SetHp(MyDamage * 8);
 
         // 러쉬 중 캐릭터, 반투명.

@@ -436,9 +436,9 @@ public class UIGameManager : MonoBehaviour
         {
             StopCoroutine(progress);
         }
-        progress = StartCoroutine(GameProgressCorutine(ratio));
+        progress = StartCoroutine(GameProgressCoroutine(ratio));
     }
-    IEnumerator GameProgressCorutine(float target)
+    IEnumerator GameProgressCoroutine(float target)
     {
         float totalTime = 0;
         float duration = 0.15f;
@@ -520,19 +520,19 @@ public class UIGameManager : MonoBehaviour
 
         if (getCoinMsgObjSrc)
         {
-            GameObject obj = Instantiate(getCoinMsgObjSrc, coinUITrans);
-            CoinText coinText = obj.GetComponent<CoinText>();
+            GameObject coinMsgObj = Instantiate(getCoinMsgObjSrc, coinUITrans);
+            CoinText coinText = coinMsgObj.GetComponent<CoinText>();
             coinText.SetCoin(coin);
         }
     }
 
-    public void GetDiamond(int coin)
+    public void GetDiamond(int diamond)
     {
         if (getCoinMsgObjSrc)
         {
-            GameObject obj = Instantiate(getCoinMsgObjSrc, diamondUITrans);
-            CoinText coinText = obj.GetComponent<CoinText>();
-            coinText.SetCoin(coin);
+            GameObject coinMsgObj = Instantiate(getCoinMsgObjSrc, diamondUITrans);
+            CoinText coinText = coinMsgObj.GetComponent<CoinText>();
+            coinText.SetCoin(diamond);
         }
     }
 
@@ -687,7 +687,7 @@ public class UIGameManager : MonoBehaviour
             return;
         }
         floorHpText.text = string.Format("{0}/{1}", hp.ToString("N0"), maxHp.ToString("N0"));
-        float ratio = (float)hp / (float)maxHp;
+        float ratio = (float)hp / maxHp;
         floorHpTopImage.fillAmount = ratio;
         floorHpBarTrans.localScale = Vector3.one * 1.07f;
         floorHpBarTrans.DOScale(1f, 0.2f);
@@ -715,10 +715,10 @@ public class UIGameManager : MonoBehaviour
     }
     void GenerateDamageUI(GameObject src, Vector3 worldPos, long damage)
     {
-        GameObject obj = Instantiate(src, damagePosTrans);
-        DamageText dt = obj.GetComponent<DamageText>();
-        dt.SetDamage(damage);
-        RectTransform rect = obj.transform as RectTransform;
+        GameObject damageTextObj = Instantiate(src, damagePosTrans);
+        DamageText damageText = damageTextObj.GetComponent<DamageText>();
+        damageText.SetDamage(damage);
+        RectTransform rect = damageTextObj.transform as RectTransform;
         Vector2 size = ((RectTransform)myCanvas.transform).sizeDelta;
         worldPos += new Vector3(Random.Range(-0.3f, 0.3f), 0, 0);
         Vector3 vpPos = Camera.main.WorldToViewportPoint(worldPos);
@@ -734,12 +734,12 @@ public class UIGameManager : MonoBehaviour
             bloodScreenImage.gameObject.SetActive(false);
         });
     }
-    public void FlashScreen(float duratnion, float delay = 0f)
+    public void FlashScreen(float duration, float delay = 0f)
     {
         whiteScreenImage.gameObject.SetActive(true);
         whiteScreenImage.DOKill();
         whiteScreenImage.color = Color.white;
-        whiteScreenImage.DOColor(new Color(1, 1, 1, 0), duratnion).SetUpdate(true).SetDelay(delay).OnComplete(() =>
+        whiteScreenImage.DOColor(new Color(1, 1, 1, 0), duration).SetUpdate(true).SetDelay(delay).OnComplete(() =>
         {
             whiteScreenImage.gameObject.SetActive(false);
         });
@@ -783,7 +783,7 @@ public class UIGameManager : MonoBehaviour
 
     }
 
-    IEnumerator CanMoveMessageCorutine()
+    IEnumerator CanMoveMessageCoroutine()
     {
         yield return new WaitForSecondsRealtime(0.8f);
     }
@@ -808,12 +808,12 @@ public class UIGameManager : MonoBehaviour
 
 
             float ratio = Mathf.InverseLerp(0, 50, combo);
-            Color color1 = myColor.LerpArray(ratio, gradientLeftColor);
-            Color color2 = myColor.LerpArray(ratio, gradientRightColor);
-            Color color3 = myColor.LerpArray(ratio, outlineColor);
-            comboTextPro.colorGradientPreset.bottomLeft = color1;
-            comboTextPro.colorGradientPreset.bottomRight = color2;
-            comboTextPro.fontMaterial.SetColor("_OutlineColor", color3);
+            Color leftColor = myColor.LerpArray(ratio, gradientLeftColor);
+            Color rightColor = myColor.LerpArray(ratio, gradientRightColor);
+            Color comboOutlineColor = myColor.LerpArray(ratio, outlineColor);
+            comboTextPro.colorGradientPreset.bottomLeft = leftColor;
+            comboTextPro.colorGradientPreset.bottomRight = rightColor;
+            comboTextPro.fontMaterial.SetColor("_OutlineColor", comboOutlineColor);
         }
     }
 
@@ -962,19 +962,19 @@ public class UIGameManager : MonoBehaviour
         onemorePopupCanvasGroup.alpha = 0f;
         onemorePopupCanvasGroup.DOFade(1f, 0.4f).SetUpdate(true);
         noThanksGroup.gameObject.SetActive(false);
-        bool nothanks = false;
+        bool isNoThanksShown = false;
         yield return new WaitForSecondsRealtime(0.4f);
         while (true)
         {
             totalTime += Time.unscaledDeltaTime;
             float ratio = Mathf.Clamp01(totalTime / duration);
             onemoreTimeLimitImage.fillAmount = 1f - ratio;
-            if (totalTime >= 1.5f && nothanks == false)
+            if (totalTime >= 1.5f && isNoThanksShown == false)
             {
                 noThanksGroup.gameObject.SetActive(true);
                 noThanksGroup.alpha = 0;
                 noThanksGroup.DOFade(1f, 0.4f).SetUpdate(true);
-                nothanks = true;
+                isNoThanksShown = true;
             }
             if (totalTime >= duration)
             {
@@ -1013,12 +1013,12 @@ public class UIGameManager : MonoBehaviour
         if(BuildingManager.Instance.spawnBuildingList.Count > 0)
         {
             Building building = BuildingManager.Instance.spawnBuildingList[0];
-            long prevHp = building.floorList[0].nowHp;
+            long remainingHp = building.floorList[0].nowHp;
             Destroy(building.gameObject);
             BuildingManager.Instance.spawnBuildingList.Remove(building);
             BuildingManager.Instance.selectStageInfo.SpawnBoss();
-            Building spwanBuilding = BuildingManager.Instance.spawnBuildingList[0];
-            spwanBuilding.floorList[0].SetHp(prevHp);
+            Building spawnedBuilding = BuildingManager.Instance.spawnBuildingList[0];
+            spawnedBuilding.floorList[0].SetHp(remainingHp);
         }
         yield return new WaitForSecondsRealtime(1f);
         Time.timeScale = 1;

@@ -321,11 +321,11 @@ public class UIMainManager : MonoBehaviour
                 if (isAllDisable)
                 {
                     GameObject obj = null;
-                    int num1 = Mathf.Clamp(selectScrollNum - 1, 0, scrollListTrans.Length - 1);
-                    int num2 = Mathf.Clamp(selectScrollNum + 1, 0, scrollListTrans.Length - 1);
-                    obj = scrollListTrans[num1].gameObject;
+                    int prevIndex = Mathf.Clamp(selectScrollNum - 1, 0, scrollListTrans.Length - 1);
+                    int nextIndex = Mathf.Clamp(selectScrollNum + 1, 0, scrollListTrans.Length - 1);
+                    obj = scrollListTrans[prevIndex].gameObject;
                     obj.SetActive(true);
-                    obj = scrollListTrans[num2].gameObject;
+                    obj = scrollListTrans[nextIndex].gameObject;
                     obj.SetActive(true);
                     isAllDisable = false;
                     eventSystem.enabled = false;
@@ -369,18 +369,18 @@ public class UIMainManager : MonoBehaviour
                 if (Mathf.Abs(moveDistance) > scrollMoveDist)
                 {
                     GameObject obj = null;
-                    int num = 0;
+                    int targetIndex = 0;
                     if (moveDistance > 0)
                     {
-                        num = Mathf.Clamp(selectScrollNum - 1, 0, scrollListTrans.Length - 1);
-                        obj = scrollListTrans[num].gameObject;
+                        targetIndex = Mathf.Clamp(selectScrollNum - 1, 0, scrollListTrans.Length - 1);
+                        obj = scrollListTrans[targetIndex].gameObject;
                     }
                     else
                     {
-                        num = Mathf.Clamp(selectScrollNum + 1, 0, scrollListTrans.Length - 1);
-                        obj = scrollListTrans[num].gameObject;
+                        targetIndex = Mathf.Clamp(selectScrollNum + 1, 0, scrollListTrans.Length - 1);
+                        obj = scrollListTrans[targetIndex].gameObject;
                     }
-                    ScrollMoveIndex(num);
+                    ScrollMoveIndex(targetIndex);
                     obj.SetActive(true);
                     clickPos = Vector3.zero;
                     movePos = Vector3.zero;

@@ -67,10 +67,10 @@ public class UI_DressingRoom : MonoBehaviour
             delaySum += 0.05f;
         }
 
-        foreach (var charcter in characterTransform)
+        foreach (var character in characterTransform)
         {
-            charcter.DOKill(false);
-            charcter.DOLocalMoveX(0f, 0.8f, false).SetEase(Ease.OutSine);
+            character.DOKill(false);
+            character.DOLocalMoveX(0f, 0.8f, false).SetEase(Ease.OutSine);
         }
     }
 
@@ -84,10 +84,10 @@ public class UI_DressingRoom : MonoBehaviour
             slotRectTrans[count].DOAnchorPos3D(prevPos[count], 0.5f, false).SetEase(Ease.InOutCubic);
         }
 
-        foreach (var charcter in characterTransform)
+        foreach (var character in characterTransform)
         {
-            charcter.DOKill(false);
-            charcter.DOLocalMoveX(-435f, 0.8f, false).SetEase(Ease.OutSine);
+            character.DOKill(false);
+            character.DOLocalMoveX(-435f, 0.8f, false).SetEase(Ease.OutSine);
         }
     }
 

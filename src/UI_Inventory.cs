@@ -340,11 +340,11 @@ public class UI_Inventory : MonoBehaviour
 
         weaponImage.sprite = weaponData.baseData.weaponSprite;
 
-        long dammage = weaponData.Damage;
-        atkValueText.text = dammage.ToString("N0");
+        long damage = weaponData.Damage;
+        atkValueText.text = damage.ToString("N0");
 
         var royalPercent = InventoryManager.Instance.GetBonusPercent();
-        var royalPower = dammage * royalPercent / 100;
+        var royalPower = damage * royalPercent / 100;
 
         royalPowerText.text = string.Format("+{0}%", royalPercent);
         royalAtkValueText.text = string.Format("+{0} ({1}%)", royalPower.ToString("N0"), royalPercent);

@@ -414,12 +414,12 @@ public class UI_Store : MonoBehaviour
 
     public void DiamondGachaOne()
     {
-        int needCoin = 100;
-        if (IsMoreHaveDiamond(needCoin) == false)
+        int needDiamond = 100;
+        if (IsMoreHaveDiamond(needDiamond) == false)
         {
             return;
         }
-        PlayerInfo.Instance.AddDiamond(-needCoin, true, 0f, 0.2f);
+        PlayerInfo.Instance.AddDiamond(-needDiamond, true, 0f, 0.2f);
 
         GetWeaponLEGENDARY(1);
 
@@ -431,12 +431,12 @@ public class UI_Store : MonoBehaviour
     
     public void DiamondGachaEleven()
     {
-        var needCoin = 1000;
-        if (IsMoreHaveDiamond(needCoin) == false)
+        var needDiamond = 1000;
+        if (IsMoreHaveDiamond(needDiamond) == false)
         {
             return;
         }
-        PlayerInfo.Instance.AddDiamond(-needCoin, true, 0f, 0.2f);
+        PlayerInfo.Instance.AddDiamond(-needDiamond, true, 0f, 0.2f);
         
         GetWeaponLEGENDARY(11);
 
@@ -682,9 +682,9 @@ public class UI_Store : MonoBehaviour
         return false;
     }
     
-    private bool IsMoreHaveDiamond(int needCoin)
+    private bool IsMoreHaveDiamond(int needDiamond)
     {
-        if (needCoin <= PlayerInfo.Instance.myData.crystal)
+        if (needDiamond <= PlayerInfo.Instance.myData.crystal)
         {
             return true;
         }

@@ -456,7 +456,7 @@ public class WeaponBase : MonoBehaviour
         spriteRenderer.sprite = dragonSprite;
         Vector3 pos = CameraFollow.Instance.transform.position;
         pos.z = 0;
-        GameObject dragonSrc = Instantiate(dragonHeadObj, pos, Quaternion.identity);
+        GameObject dragonHead = Instantiate(dragonHeadObj, pos, Quaternion.identity);
         UIGameManager.Instance.FlashScreen(0.2f, 0.1f);
         AudioManager.Instance.PlaySFX("player_skill_thunder_bomb");
         for (int i = 0; i < 3; i++)

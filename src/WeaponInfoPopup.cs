@@ -96,7 +96,7 @@ public class WeaponInfoPopup : MonoBehaviour
     /// <summary>
     /// 선택된 무기 정보 저장
     /// </summary>
-    private MyWeaponData selectedWeaopnData = null;
+    private MyWeaponData selectedWeaponData = null;
 
     private void Awake()
     {
@@ -120,11 +120,11 @@ public class WeaponInfoPopup : MonoBehaviour
     /// </summary>
     public void SetWeapon(MyWeaponData weaponData)
     {
-        // 1. Set Data (심화 : weaponData)
-        selectedWeaopnData = weaponData;
+        // Set Data
+        selectedWeaponData = weaponData;
 
-        // 히스토리성 주석 : 기존 경험치와 다음 강화에 필요한 경험치수에 의해서 전체 경험치가 몇 퍼센트 찼는지 표시
-        var expRatio = Mathf.Clamp01((float)weaponData.HaveCount / (float)weaponData.NextNeedCount);
+        // 기존 경험치와 다음 강화에 필요한 경험치수에 의해서 전체 경험치가 몇 퍼센트 찼는지 표시
+        var expRatio = Mathf.Clamp01((float)weaponData.HaveCount / weaponData.NextNeedCount);
         expImageTop.fillAmount = expRatio;
 
         weaponImage.sprite = weaponData.baseData.weaponSprite;
@@ -145,12 +145,12 @@ public class WeaponInfoPopup : MonoBehaviour
             weaponData.BonusPercent.ToString("N0"));
         weaponRoyalPowerText.font = LanguageManager.instance.getLanguageFont();
 
-        var skillData = DataManager.Instance.GetSkillData(selectedWeaopnData.baseData.weaponSkill);
+        var skillData = DataManager.Instance.GetSkillData(selectedWeaponData.baseData.weaponSkill);
         skillIcon.sprite = skillData.skillIcon;
 
         var classKey = string.Empty;
 
-        switch (selectedWeaopnData.baseData.weaponClass)
+        switch (selectedWeaponData.baseData.weaponClass)
         {
             case EObjectClass.C:
                 slotBgImage.sprite = uiBoxCommonSprite;
@@ -230,10 +230,10 @@ public class WeaponInfoPopup : MonoBehaviour
         }
 
         // 무기 보유상태일 때
-        if (selectedWeaopnData.IsHave)
+        if (selectedWeaponData.IsHave)
         {
             // 이미 경험치가 가득찼다면 강화 가능, 아니면 강화 비활성화
-            if (selectedWeaopnData.HaveCount >= selectedWeaopnData.NextNeedCount)
+            if (selectedWeaponData.HaveCount >= selectedWeaponData.NextNeedCount)
             {
                 // 만약 강화 비용이 보유 코인 보다 적다면 강화 가능, 아니면 강화 비 활성화
                 if (PlayerInfo.Instance.myData.coin >= weaponData.needCoin)
@@ -254,7 +254,7 @@ public class WeaponInfoPopup : MonoBehaviour
             }
 
             // 선택한 무기가 이미 장착중인 무기라면 "적용하기 완료"팝업 비활성화, 아니면 "적용하기" 활성화
-            if (selectedWeaopnData.baseData.weaponKey == InventoryManager.Instance.myData.selectWeaponKey)
+            if (selectedWeaponData.baseData.weaponKey == InventoryManager.Instance.myData.selectWeaponKey)
             {
                 equipButtonObj.SetActive(false);
                 equipDisableButtonObj.SetActive(true);

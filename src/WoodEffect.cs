@@ -4,7 +4,7 @@ public class WoodEffect : FloorBreakEffect
 {
 	public override void BrokenEffect()
 	{
-		if ((bool)StageForestInfo.Instance)
+		if (StageForestInfo.Instance)
 		{
 			StageForestInfo.Instance.WoodParticle(transform.position, 22);
 		}
@@ -18,7 +18,7 @@ public class WoodEffect : FloorBreakEffect
 
 	public override void HitSound()
 	{
-        switch (UnityEngine.Random.Range((int)0, 3))
+        switch (UnityEngine.Random.Range(0, 3))
         {
             case 0:
                 AudioManager.Instance.PlaySFX("wood_hit1");

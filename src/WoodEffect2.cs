@@ -4,7 +4,7 @@ public class WoodEffect2 : FloorBreakEffect
 {
 	public override void BrokenEffect()
 	{
-		if ((bool)StageForestInfo.Instance)
+		if (StageForestInfo.Instance)
 		{
 			StageForestInfo.Instance.WoodParticle2(transform.position, 22);
 		}
